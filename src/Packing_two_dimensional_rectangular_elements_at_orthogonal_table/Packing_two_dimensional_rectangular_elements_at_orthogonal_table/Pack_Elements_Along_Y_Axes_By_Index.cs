@@ -447,7 +447,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     }
                     this.sort_index++;
                 }
-                while (this.locked_element < Elements.RowCount - 2 && Elements[1, this.locked_element].Value.ToString() == Elements[1, this.locked_element + 1].Value.ToString() && Elements[2, this.locked_element].Value.ToString() == Elements[2, this.locked_element + 1].Value.ToString()) this.locked_element++;
+                while (this.locked_element < Elements.RowCount - 2 && Equals(Elements[1, this.locked_element].Value, Elements[1, this.locked_element + 1].Value) && Equals(Elements[2, this.locked_element].Value, Elements[2, this.locked_element + 1].Value)) this.locked_element++;
                 this.locked_element++;
             }
             //SPREMANJE BEST_PACKING RESENJA U TABELE: 
