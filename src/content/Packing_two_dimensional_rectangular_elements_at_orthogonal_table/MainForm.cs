@@ -71,7 +71,6 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 			Bitmap Drawing = new Bitmap(Table_length + 1, Table_width + 1);
 			Graphics Table_Graphics = Graphics.FromImage(Drawing);
 			Table_Graphics.Clear(Color.White);
-			Table_Graphics.DrawRectangle(Pens.Black, 0, 0, Table_length, Table_width);
 			
 			int packed_elements_area = 0;
 			for (int RowIndex = 0; RowIndex < Packed_Table.RowCount - 1; RowIndex++)
@@ -90,6 +89,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 					Table_Graphics.DrawString(index.ToString(), Font, Brushes.Black, Element.X + 2, Element.Y + 2);
 				}
 			}
+			Table_Graphics.DrawRectangle(Pens.Black, 0, 0, Table_length, Table_width);
 			Table_Graphics.Dispose();
 			
 			if (Drawing_PictureBox.Image != null) {Drawing_PictureBox.Image.Dispose();}
