@@ -393,6 +393,13 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                         unused_area += L12 * W12;
                                         this.p++;
                                     }
+                                    if (Horizontal_Utilization)
+                                        this.Check_Utilization_Horizontal(Saw_Blade_Thickness);
+                                    if (Vertical_Utilization)
+                                        this.Check_Utilization_Vertical(Saw_Blade_Thickness);
+                                    this.Copy_777_Positions();
+                                    this.p = this.TABLE_LIST.RowCount - 1;
+                                    this.k = this.POSITION_LIST.RowCount - 1;
                                 }
                                 else
                                 {
@@ -516,7 +523,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     this.ELEMENT_LIST[2, 0].Value = int.Parse(Elements[2, this.i].Value.ToString()).ToString(format);
                     this.ELEMENT_LIST[3, 0].Value = int.Parse(Elements[3, this.i].Value.ToString()).ToString(format);
                     this.ELEMENT_LIST[4, 0].Value = int.Parse(Elements[4, this.i].Value.ToString()).ToString(format);
-                    this.ELEMENT_LIST[5, 0].Value = this.i.ToString(format);
+                    this.ELEMENT_LIST[5, 0].Value = this.n.ToString(format);
                     this.n++;
                 }
                 this.i++;
@@ -533,7 +540,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     this.ELEMENT_LIST[2, 0].Value = int.Parse(Elements[2, this.i].Value.ToString()).ToString(format);
                     this.ELEMENT_LIST[3, 0].Value = int.Parse(Elements[3, this.i].Value.ToString()).ToString(format);
                     this.ELEMENT_LIST[4, 0].Value = int.Parse(Elements[4, this.i].Value.ToString()).ToString(format);
-                    this.ELEMENT_LIST[5, 0].Value = this.i.ToString(format);
+                    this.ELEMENT_LIST[5, 0].Value = this.n.ToString(format);
                     this.n++;
                 }
                 this.i++;
@@ -948,8 +955,10 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                 if (this.TABLE_LIST[0, n].Value.ToString() == "777")
                 {
                     this.POSITION_LIST.Rows.Add(int.Parse(this.TABLE_LIST[1, n].Value.ToString()).ToString(format), int.Parse(this.TABLE_LIST[2, n].Value.ToString()).ToString(format), int.Parse(this.TABLE_LIST[3, n].Value.ToString()).ToString(format), int.Parse(this.TABLE_LIST[4, n].Value.ToString()).ToString(format));
+                    this.unused_area -= int.Parse(this.TABLE_LIST[3, n].Value.ToString()) * int.Parse(this.TABLE_LIST[4, n].Value.ToString());
                     this.TABLE_LIST.Rows.RemoveAt(n);
                     p--;
+                    n--;
                 }
             }
         }

@@ -327,23 +327,23 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
                     int value = Int32.Parse(Elements[0, i].Value.ToString());
 
-                    ELEMENT_LIST[0, i].Value = value.ToString(format);
+                    ELEMENT_LIST[0, n].Value = value.ToString(format);
 
                     int value2 = Int32.Parse(Elements[1, i].Value.ToString());
 
-                    ELEMENT_LIST[1, i].Value = value2.ToString(format);
+                    ELEMENT_LIST[1, n].Value = value2.ToString(format);
 
                     int value3 = Int32.Parse(Elements[2, i].Value.ToString());
 
-                    ELEMENT_LIST[2, i].Value = value3.ToString(format);
+                    ELEMENT_LIST[2, n].Value = value3.ToString(format);
 
                     int value4 = Int32.Parse(Elements[3, i].Value.ToString());
 
-                    ELEMENT_LIST[3, i].Value = value4.ToString(format);
+                    ELEMENT_LIST[3, n].Value = value4.ToString(format);
 
                     int value5 = Int32.Parse(Elements[4, i].Value.ToString());
 
-                    ELEMENT_LIST[4, i].Value = value5.ToString(format);
+                    ELEMENT_LIST[4, n].Value = value5.ToString(format);
 
                     n++;
                 }
@@ -1046,6 +1046,8 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     TABLE_LIST.Rows.RemoveAt(j);
 
                     rowcount--;
+
+                    j--;
                 }
             }
         }

@@ -214,15 +214,15 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                 {
                     ELEMENT_LIST.Rows.Add();
                     temp = Int32.Parse(Elements[0, i].Value.ToString());
-                    ELEMENT_LIST[0, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[0, n].Value = temp.ToString(format);
                     temp = Int32.Parse(Elements[1, i].Value.ToString());
-                    ELEMENT_LIST[1, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[1, n].Value = temp.ToString(format);
                     temp = Int32.Parse(Elements[2, i].Value.ToString());
-                    ELEMENT_LIST[2, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[2, n].Value = temp.ToString(format);
                     temp = Int32.Parse(Elements[3, i].Value.ToString());
-                    ELEMENT_LIST[3, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[3, n].Value = temp.ToString(format);
                     temp = Int32.Parse(Elements[4, i].Value.ToString());
-                    ELEMENT_LIST[4, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[4, n].Value = temp.ToString(format);
                     if (Ll < Int32.Parse(Elements[1, i].Value.ToString())) { Ll = Int32.Parse(Elements[1, i].Value.ToString()); }
                     if (Lw < Int32.Parse(Elements[2, i].Value.ToString())) { Lw = Int32.Parse(Elements[2, i].Value.ToString()); }
                     if (Sl > Int32.Parse(Elements[1, i].Value.ToString())) { Sl = Int32.Parse(Elements[1, i].Value.ToString()); }
@@ -459,15 +459,15 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                         {
                             ELEMENT_LIST.Rows.Add();
                             temp = Int32.Parse(Elements[0, i].Value.ToString());
-                            ELEMENT_LIST[0, i].Value = temp.ToString(format);
+                            ELEMENT_LIST[0, n].Value = temp.ToString(format);
                             temp = Int32.Parse(Elements[1, i].Value.ToString());
-                            ELEMENT_LIST[1, i].Value = temp.ToString(format);
+                            ELEMENT_LIST[1, n].Value = temp.ToString(format);
                             temp = Int32.Parse(Elements[2, i].Value.ToString());
-                            ELEMENT_LIST[2, i].Value = temp.ToString(format);
+                            ELEMENT_LIST[2, n].Value = temp.ToString(format);
                             temp = Int32.Parse(Elements[3, i].Value.ToString());
-                            ELEMENT_LIST[3, i].Value = temp.ToString(format);
+                            ELEMENT_LIST[3, n].Value = temp.ToString(format);
                             temp = Int32.Parse(Elements[4, i].Value.ToString());
-                            ELEMENT_LIST[4, i].Value = temp.ToString(format);
+                            ELEMENT_LIST[4, n].Value = temp.ToString(format);
                             n++;
                         }
                     }
@@ -491,15 +491,15 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                 {
                     ELEMENT_LIST.Rows.Add();
                     temp = Int32.Parse(Elements[0, i].Value.ToString());
-                    ELEMENT_LIST[0, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[0, n].Value = temp.ToString(format);
                     temp = Int32.Parse(Elements[1, i].Value.ToString());
-                    ELEMENT_LIST[1, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[1, n].Value = temp.ToString(format);
                     temp = Int32.Parse(Elements[2, i].Value.ToString());
-                    ELEMENT_LIST[2, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[2, n].Value = temp.ToString(format);
                     temp = Int32.Parse(Elements[3, i].Value.ToString());
-                    ELEMENT_LIST[3, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[3, n].Value = temp.ToString(format);
                     temp = Int32.Parse(Elements[4, i].Value.ToString());
-                    ELEMENT_LIST[4, i].Value = temp.ToString(format);
+                    ELEMENT_LIST[4, n].Value = temp.ToString(format);
                     n++;
                 }
             }

@@ -478,7 +478,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     this.ELEMENT_LIST[2, 0].Value = int.Parse(Elements[2, i].Value.ToString()).ToString(format);     // SIRINA ELEMENTA
                     this.ELEMENT_LIST[3, 0].Value = int.Parse(Elements[3, i].Value.ToString()).ToString(format);     // POVRSINA ELEMENTA
                     this.ELEMENT_LIST[4, 0].Value = int.Parse(Elements[4, i].Value.ToString()).ToString(format);     // TEST PRETHODNOG IZBORA
-                    this.ELEMENT_LIST[5, 0].Value = i.ToString(format);                                              // SORTIRANJE
+                    this.ELEMENT_LIST[5, 0].Value = n.ToString(format);                                              // SORTIRANJE
                     n++;
                 }
             }
@@ -492,7 +492,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     this.ELEMENT_LIST[2, 0].Value = int.Parse(Elements[2, i].Value.ToString()).ToString(format);     // SIRINA ELEMENTA
                     this.ELEMENT_LIST[3, 0].Value = int.Parse(Elements[3, i].Value.ToString()).ToString(format);     // POVRSINA ELEMENTA
                     this.ELEMENT_LIST[4, 0].Value = int.Parse(Elements[4, i].Value.ToString()).ToString(format);     // TEST PRETHODNOG IZBORA
-                    this.ELEMENT_LIST[5, 0].Value = i.ToString(format);                                              // SORTIRANJE
+                    this.ELEMENT_LIST[5, 0].Value = n.ToString(format);                                              // SORTIRANJE
                     n++;
                 }
             }
@@ -991,8 +991,10 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     if (TABLE_LIST[0, u].Value.ToString() == "777")
                     {
                         this.POSITION_LIST.Rows.Add(int.Parse(TABLE_LIST[1, u].Value.ToString()).ToString(format), int.Parse(TABLE_LIST[2, u].Value.ToString()).ToString(format), int.Parse(TABLE_LIST[3, u].Value.ToString()).ToString(format), int.Parse(TABLE_LIST[4, u].Value.ToString()).ToString(format));
+                        this.unused_area = this.unused_area - int.Parse(TABLE_LIST[3, u].Value.ToString()) * int.Parse(TABLE_LIST[4, u].Value.ToString());
                         TABLE_LIST.Rows.RemoveAt(u);
                         s--;
+                        u--;
                     }
                 }   
         }

@@ -82,7 +82,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 						}
 						else
 						{
-							if (element_coordinate_y == 0 - (Table_Height - cleaning_up_table_edge) && element_height == Table_Height - cleaning_down_table_edge - cleaning_up_table_edge)
+							if (element_coordinate_y == 0 - (Table_Height - cleaning_up_table_edge) && element_height == Table_Height - cleaning_down_table_edge - cleaning_up_table_edge && element_coordinate_x + element_width + cleaning_right_table_edge == Table_Width)
 							{
 								element_coordinate_y = 0 - Table_Height;
 								element_width += cleaning_right_table_edge;
