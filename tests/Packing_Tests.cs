@@ -26,9 +26,9 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table.Tests
 			return Grid;
 		}
 		
-		static DataGridView Pack(int method, DataGridView Elements)
+		static DataGridView Pack(int method, DataGridView Elements, bool sort = true)
 		{
-			new Sort_Table().Table_Sort(Elements, "Area");
+			if (sort) new Sort_Table().Table_Sort(Elements, "Area");
 			if (method == 1) return new Pack_Elements_Along_Y_Axes_Optimized().Pack_Elements(600, 300, 3, 5, 5, 5, 5, 90, 10, true, true, Elements, "Area");
 			if (method == 2) return new Pack_Elements_Along_Y_Axes_By_Index().Pack_Elements(600, 300, 3, 5, 5, 5, 5, true, true, Elements);
 			if (method == 3) return new Pack_Elements_Along_X_Axes_By_Index().Pack_Elements(600, 300, 3, 5, 5, 5, 5, true, true, Elements);
@@ -109,6 +109,42 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table.Tests
 		[Theory]
 		[InlineData(0)]
 		[InlineData(1)]
+		public void Packing_Along_Y_Axes_Skips_An_Empty_Row_Between_Elements(int method)
+		{
+			DataGridView Elements = Element_Grid(Six_Elements, 0);
+			Elements.Rows.Insert(2, 1);
+			Assert.Equal(new[] {1, 2, 3, 4, 5, 6}, Placed_Indexes(Pack(method, Elements, false), Six_Elements));
+		}
+		
+		[Fact]
+		public void Packing_Along_Y_Axes_Hands_Back_Each_Unused_Area_Of_A_Merge()
+		{
+			// The 250 x 74 area above element 4 is handed back to the positions and takes two of the 220 x 30 elements.
+			int[] elements = {210, 130, 140, 70, 140, 70, 250, 90, 260, 70, 220, 30, 220, 30, 220, 30, 80, 120, 80, 120, 80, 120};
+			Assert.Equal(new[] {1, 2, 3, 4, 6, 8, 9, 10, 11}, Placed_Indexes(Pack(0, Element_Grid(elements, 0)), elements));
+		}
+		
+		// An unused area handed back to the positions no longer counts against the order that left it, so the order that places the most scores best.
+		[Theory]
+		[InlineData(2, new[] {270, 60, 260, 90, 170, 130, 200, 140, 140, 90, 140, 90, 140, 90}, new[] {1, 2, 3, 4, 6, 7})]
+		[InlineData(3, new[] {220, 120, 190, 70, 210, 120, 160, 100, 160, 100, 160, 100, 160, 100}, new[] {1, 3, 5, 6, 7})]
+		public void Packing_By_Index_Counts_An_Unused_Area_Handed_Back_Once(int method, int[] elements, int[] placed)
+		{
+			Assert.Equal(placed, Placed_Indexes(Pack(method, Element_Grid(elements, 0)), elements));
+		}
+		
+		[Fact]
+		public void Packing_Along_X_Axes_By_Index_Returns_The_Layout_That_Scored_Best()
+		{
+			// Locking a 170 x 120 element first leaves the least unused area: 270 x 90 at the bottom, both 170 x 120 above it.
+			int[] elements = {270, 90, 170, 120, 170, 120};
+			List<int[]> placed = Rows(Pack(3, Element_Grid(elements, 0))).Where(row => row[0] != 777).ToList();
+			Assert.Equal("1 5 5 270 90|3 5 98 170 120|2 178 98 170 120", string.Join("|", placed.Select(row => string.Join(" ", row))));
+		}
+		
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
 		[InlineData(2)]
 		[InlineData(3)]
 		public void An_Element_Larger_Than_The_Table_Stays_Unplaced(int method)
@@ -142,6 +178,15 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table.Tests
 			}
 			Assert.True(widened_area > 0);
 			Assert.Equal(600 * 5 * 2 + 290 * 5 * 2 - widened_area, Position_Check.packed_cleaning_table_edges_area);
+			
+			// A full height unused strip takes the right edge only where it lies at the right edge.
+			DataGridView Strips = new DataGridView();
+			for (int column = 0; column < 5; column++) Strips.Columns.Add("C" + column, "C" + column);
+			Strips.Rows.Add("777", "300", "5", "100", "990");
+			Strips.Rows.Add("777", "895", "5", "100", "990");
+			
+			Assert.Equal("777 300 -1000 100 995|777 895 -1000 105 1000", string.Join("|", Rows(Position_Check.Check_Position(1000, 1000, 3, 5, 5, 5, 5, false, false, Strips)).Select(row => string.Join(" ", row))));
+			Assert.Equal(1000 * 5 * 2 + 990 * 5 * 2 - 100 * 5 - (105 * 5 * 2 + 990 * 5), Position_Check.packed_cleaning_table_edges_area);
 		}
 		
 		[Theory]
