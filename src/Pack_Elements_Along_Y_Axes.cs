@@ -325,25 +325,15 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                 {
                     ELEMENT_LIST.Rows.Add();
 
-                    int value = Int32.Parse(Elements[0, i].Value.ToString());
+                    ELEMENT_LIST[0, n].Value = Int32.Parse(Elements[0, i].Value.ToString()).ToString(format);
 
-                    ELEMENT_LIST[0, n].Value = value.ToString(format);
+                    ELEMENT_LIST[1, n].Value = Int32.Parse(Elements[1, i].Value.ToString()).ToString(format);
 
-                    int value2 = Int32.Parse(Elements[1, i].Value.ToString());
+                    ELEMENT_LIST[2, n].Value = Int32.Parse(Elements[2, i].Value.ToString()).ToString(format);
 
-                    ELEMENT_LIST[1, n].Value = value2.ToString(format);
+                    ELEMENT_LIST[3, n].Value = Int32.Parse(Elements[3, i].Value.ToString()).ToString(format);
 
-                    int value3 = Int32.Parse(Elements[2, i].Value.ToString());
-
-                    ELEMENT_LIST[2, n].Value = value3.ToString(format);
-
-                    int value4 = Int32.Parse(Elements[3, i].Value.ToString());
-
-                    ELEMENT_LIST[3, n].Value = value4.ToString(format);
-
-                    int value5 = Int32.Parse(Elements[4, i].Value.ToString());
-
-                    ELEMENT_LIST[4, n].Value = value5.ToString(format);
+                    ELEMENT_LIST[4, n].Value = Int32.Parse(Elements[4, i].Value.ToString()).ToString(format);
 
                     n++;
                 }

@@ -205,24 +205,17 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
             Tw = Table_width;
             n = 0;
 
-            int temp;
-
             i = 0;
             for (i = 0; i < Elements.RowCount; i++)
             {
                 if (Elements[1, i].Value != null)
                 {
                     ELEMENT_LIST.Rows.Add();
-                    temp = Int32.Parse(Elements[0, i].Value.ToString());
-                    ELEMENT_LIST[0, n].Value = temp.ToString(format);
-                    temp = Int32.Parse(Elements[1, i].Value.ToString());
-                    ELEMENT_LIST[1, n].Value = temp.ToString(format);
-                    temp = Int32.Parse(Elements[2, i].Value.ToString());
-                    ELEMENT_LIST[2, n].Value = temp.ToString(format);
-                    temp = Int32.Parse(Elements[3, i].Value.ToString());
-                    ELEMENT_LIST[3, n].Value = temp.ToString(format);
-                    temp = Int32.Parse(Elements[4, i].Value.ToString());
-                    ELEMENT_LIST[4, n].Value = temp.ToString(format);
+                    ELEMENT_LIST[0, n].Value = Int32.Parse(Elements[0, i].Value.ToString()).ToString(format);
+                    ELEMENT_LIST[1, n].Value = Int32.Parse(Elements[1, i].Value.ToString()).ToString(format);
+                    ELEMENT_LIST[2, n].Value = Int32.Parse(Elements[2, i].Value.ToString()).ToString(format);
+                    ELEMENT_LIST[3, n].Value = Int32.Parse(Elements[3, i].Value.ToString()).ToString(format);
+                    ELEMENT_LIST[4, n].Value = Int32.Parse(Elements[4, i].Value.ToString()).ToString(format);
                     if (Ll < Int32.Parse(Elements[1, i].Value.ToString())) { Ll = Int32.Parse(Elements[1, i].Value.ToString()); }
                     if (Lw < Int32.Parse(Elements[2, i].Value.ToString())) { Lw = Int32.Parse(Elements[2, i].Value.ToString()); }
                     if (Sl > Int32.Parse(Elements[1, i].Value.ToString())) { Sl = Int32.Parse(Elements[1, i].Value.ToString()); }
@@ -254,7 +247,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                 p_Y += Cleaning_Down_Table_Edge;
                 Tl = Table_length - (Cleaning_Left_Table_Edge + Cleaning_Right_Table_Edge);
                 Tw = Table_width - (Cleaning_Up_Table_Edge + Cleaning_Down_Table_Edge);
-                POSITION_LIST.Rows.Add(new object[] { p_X.ToString(format), p_Y.ToString(format), Tl.ToString(format), Tw.ToString(format) });
+                POSITION_LIST.Rows.Add(p_X.ToString(format), p_Y.ToString(format), Tl.ToString(format), Tw.ToString(format));
                 k = 1;
                 p = 0;
                 j = 2;
@@ -327,7 +320,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                         Wmin = Int32.Parse(ELEMENT_LIST[2, i].Value.ToString());
                                         if (L12 >= Lmin && W12 >= Wmin)
                                         {
-                                            POSITION_LIST.Rows.Add(new object[] { X12.ToString(format), Y12.ToString(format), L12.ToString(format), W12.ToString(format) });
+                                            POSITION_LIST.Rows.Add(X12.ToString(format), Y12.ToString(format), L12.ToString(format), W12.ToString(format));
                                             k++;
                                             P_ok = true;
                                             i = -1;
@@ -362,7 +355,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                         Wmin = Int32.Parse(ELEMENT_LIST[2, i].Value.ToString());
                                         if (L11 >= Lmin && W11 >= Wmin)
                                         {
-                                            POSITION_LIST.Rows.Add(new object[] { X11.ToString(format), Y11.ToString(format), L11.ToString(format), W11.ToString(format) });
+                                            POSITION_LIST.Rows.Add(X11.ToString(format), Y11.ToString(format), L11.ToString(format), W11.ToString(format));
                                             k++;
                                             P_ok = true;
                                             i = -1;
@@ -383,7 +376,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                     L12 = Pl - l - Saw_Blade_Thickness;
                                     W12 = Pw;
                                     A12 = L12 * W12;
-                                    POSITION_LIST.Rows.Add(new object[] { X12.ToString(format), Y12.ToString(format), L12.ToString(format), W12.ToString(format) });
+                                    POSITION_LIST.Rows.Add(X12.ToString(format), Y12.ToString(format), L12.ToString(format), W12.ToString(format));
                                 }
                                 if (Pw > w + Saw_Blade_Thickness)
                                 {
@@ -394,7 +387,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                     L11 = l;
                                     W11 = Pw - w - Saw_Blade_Thickness;
                                     A11 = L11 * W11;
-                                    POSITION_LIST.Rows.Add(new object[] { X11.ToString(format), Y11.ToString(format), L11.ToString(format), W11.ToString(format) });
+                                    POSITION_LIST.Rows.Add(X11.ToString(format), Y11.ToString(format), L11.ToString(format), W11.ToString(format));
                                 }
                             }
                         }
@@ -451,23 +444,17 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     n = 0;
                     i = 0;
 
-                    temp = 0;
                     i = 0;
                     for (i = 0; i < Elements.RowCount; i++)
                     {
                         if (Elements[1, i].Value != null)
                         {
                             ELEMENT_LIST.Rows.Add();
-                            temp = Int32.Parse(Elements[0, i].Value.ToString());
-                            ELEMENT_LIST[0, n].Value = temp.ToString(format);
-                            temp = Int32.Parse(Elements[1, i].Value.ToString());
-                            ELEMENT_LIST[1, n].Value = temp.ToString(format);
-                            temp = Int32.Parse(Elements[2, i].Value.ToString());
-                            ELEMENT_LIST[2, n].Value = temp.ToString(format);
-                            temp = Int32.Parse(Elements[3, i].Value.ToString());
-                            ELEMENT_LIST[3, n].Value = temp.ToString(format);
-                            temp = Int32.Parse(Elements[4, i].Value.ToString());
-                            ELEMENT_LIST[4, n].Value = temp.ToString(format);
+                            ELEMENT_LIST[0, n].Value = Int32.Parse(Elements[0, i].Value.ToString()).ToString(format);
+                            ELEMENT_LIST[1, n].Value = Int32.Parse(Elements[1, i].Value.ToString()).ToString(format);
+                            ELEMENT_LIST[2, n].Value = Int32.Parse(Elements[2, i].Value.ToString()).ToString(format);
+                            ELEMENT_LIST[3, n].Value = Int32.Parse(Elements[3, i].Value.ToString()).ToString(format);
+                            ELEMENT_LIST[4, n].Value = Int32.Parse(Elements[4, i].Value.ToString()).ToString(format);
                             n++;
                         }
                     }
@@ -483,23 +470,17 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
             Tw = Table_width;
             n = 0;
 
-            temp = 0;
             i = 0;
             for (i = 0; i < Elements.RowCount; i++)
             {
                 if (Elements[1, i].Value != null)
                 {
                     ELEMENT_LIST.Rows.Add();
-                    temp = Int32.Parse(Elements[0, i].Value.ToString());
-                    ELEMENT_LIST[0, n].Value = temp.ToString(format);
-                    temp = Int32.Parse(Elements[1, i].Value.ToString());
-                    ELEMENT_LIST[1, n].Value = temp.ToString(format);
-                    temp = Int32.Parse(Elements[2, i].Value.ToString());
-                    ELEMENT_LIST[2, n].Value = temp.ToString(format);
-                    temp = Int32.Parse(Elements[3, i].Value.ToString());
-                    ELEMENT_LIST[3, n].Value = temp.ToString(format);
-                    temp = Int32.Parse(Elements[4, i].Value.ToString());
-                    ELEMENT_LIST[4, n].Value = temp.ToString(format);
+                    ELEMENT_LIST[0, n].Value = Int32.Parse(Elements[0, i].Value.ToString()).ToString(format);
+                    ELEMENT_LIST[1, n].Value = Int32.Parse(Elements[1, i].Value.ToString()).ToString(format);
+                    ELEMENT_LIST[2, n].Value = Int32.Parse(Elements[2, i].Value.ToString()).ToString(format);
+                    ELEMENT_LIST[3, n].Value = Int32.Parse(Elements[3, i].Value.ToString()).ToString(format);
+                    ELEMENT_LIST[4, n].Value = Int32.Parse(Elements[4, i].Value.ToString()).ToString(format);
                     n++;
                 }
             }
@@ -513,7 +494,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
             p_Y += Cleaning_Down_Table_Edge;
             Tl = Tl - (Cleaning_Left_Table_Edge + Cleaning_Right_Table_Edge);
             Tw = Tw - (Cleaning_Up_Table_Edge + Cleaning_Down_Table_Edge);
-            POSITION_LIST.Rows.Add(new object[] { p_X.ToString(format), p_Y.ToString(format), Tl.ToString(format), Tw.ToString(format) });
+            POSITION_LIST.Rows.Add(p_X.ToString(format), p_Y.ToString(format), Tl.ToString(format), Tw.ToString(format));
             k = 1;
             p = 0;
             j = 2;
@@ -593,7 +574,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                     Wmin = Int32.Parse(ELEMENT_LIST[2, i].Value.ToString());
                                     if (L12 >= Lmin && W12 >= Wmin)
                                     {
-                                        POSITION_LIST.Rows.Add(new object[] { X12.ToString(format), Y12.ToString(format), L12.ToString(format), W12.ToString(format) });
+                                        POSITION_LIST.Rows.Add(X12.ToString(format), Y12.ToString(format), L12.ToString(format), W12.ToString(format));
                                         k++;
                                         P_ok = true;
                                         i = -1;
@@ -634,7 +615,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                     Wmin = Int32.Parse(ELEMENT_LIST[2, i].Value.ToString());
                                     if (L11 >= Lmin && W11 >= Wmin)
                                     {
-                                        POSITION_LIST.Rows.Add(new object[] { X11.ToString(format), Y11.ToString(format), L11.ToString(format), W11.ToString(format) });
+                                        POSITION_LIST.Rows.Add(X11.ToString(format), Y11.ToString(format), L11.ToString(format), W11.ToString(format));
                                         k++;
                                         P_ok = true;
                                         i = -1;
@@ -675,7 +656,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                 L12 = Pl - l - Saw_Blade_Thickness;
                                 W12 = Pw;
                                 A12 = L12 * W12;
-                                POSITION_LIST.Rows.Add(new object[] { X12.ToString(format), Y12.ToString(format), L12.ToString(format), W12.ToString(format) });
+                                POSITION_LIST.Rows.Add(X12.ToString(format), Y12.ToString(format), L12.ToString(format), W12.ToString(format));
                             }
                             if (Pw > w + Saw_Blade_Thickness)
                             {
@@ -686,7 +667,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                 L11 = l;
                                 W11 = Pw - w - Saw_Blade_Thickness;
                                 A11 = L11 * W11;
-                                POSITION_LIST.Rows.Add(new object[] { X11.ToString(format), Y11.ToString(format), L11.ToString(format), W11.ToString(format) });
+                                POSITION_LIST.Rows.Add(X11.ToString(format), Y11.ToString(format), L11.ToString(format), W11.ToString(format));
                             }
                         }
                     }
@@ -896,11 +877,11 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
             {
                 if (TABLE_LIST[0, i1].Value.ToString() == "777")
                 {
-                    POSITION_LIST.Rows.Add(new string[]{
-                        (Int32.Parse(TABLE_LIST[1, i1].Value.ToString())).ToString(format),
-                        (Int32.Parse(TABLE_LIST[2, i1].Value.ToString())).ToString(format),
-                        (Int32.Parse(TABLE_LIST[3, i1].Value.ToString())).ToString(format),
-                        (Int32.Parse(TABLE_LIST[4, i1].Value.ToString())).ToString(format)});
+                    POSITION_LIST.Rows.Add(
+                        Int32.Parse(TABLE_LIST[1, i1].Value.ToString()).ToString(format),
+                        Int32.Parse(TABLE_LIST[2, i1].Value.ToString()).ToString(format),
+                        Int32.Parse(TABLE_LIST[3, i1].Value.ToString()).ToString(format),
+                        Int32.Parse(TABLE_LIST[4, i1].Value.ToString()).ToString(format));
                     TABLE_LIST.Rows.RemoveAt(i1);
                     l1--;
                     i1--;
