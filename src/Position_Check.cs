@@ -35,22 +35,22 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 			
 			int count_k=0;
 			int k=0;
-			int Current_Control_Object_Group_ID = 0;
+			int Current_Element_Index = 0;
 			count_k = Table.RowCount - 1;
 			if (count_k > 0)
 			{
 				k=0;
 				for (k=0; k<=count_k-1; k++)
 				{
-					Current_Control_Object_Group_ID = 0;
-					Current_Control_Object_Group_ID = Int32.Parse(Table[0,k].Value.ToString());
+					Current_Element_Index = 0;
+					Current_Element_Index = Int32.Parse(Table[0,k].Value.ToString());
 					
 					element_width = Int32.Parse(Table[3,k].Value.ToString());
 					element_height = Int32.Parse(Table[4,k].Value.ToString());
 					element_coordinate_x = Int32.Parse(Table[1,k].Value.ToString());
 					element_coordinate_y = 0 - Int32.Parse(Table[2,k].Value.ToString()) - element_height;
 					
-					if (Current_Control_Object_Group_ID == 777)
+					if (Current_Element_Index == 777)
 					{
 						if (element_coordinate_x == Table_Left_End_X + cleaning_left_table_edge && element_coordinate_y == 0 - (Table_Height - cleaning_down_table_edge) && element_width == Table_Width - cleaning_left_table_edge - cleaning_right_table_edge && element_height == Table_Height - cleaning_down_table_edge - cleaning_up_table_edge)
 						{
@@ -258,8 +258,8 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 			int k=0;
 			int j=0;
 			
-			int current_Control_Object_Group_ID=0;
-			int current_Control_Object_Group_ID_2=0;
+			int current_element_index=0;
+			int current_element_index_2=0;
 			
 			count_k = Table.RowCount - 1;
 			if (count_k > 2)
@@ -270,10 +270,10 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 					k=0;
 					for (k=0; k<=count_k-2; k++)
 					{
-						current_Control_Object_Group_ID = 0;
-						current_Control_Object_Group_ID = Int32.Parse(Table[0,k].Value.ToString());
+						current_element_index = 0;
+						current_element_index = Int32.Parse(Table[0,k].Value.ToString());
 						
-						if (current_Control_Object_Group_ID == 777)
+						if (current_element_index == 777)
 						{
 							element_width = Int32.Parse(Table[3,k].Value.ToString());
 							element_height = Int32.Parse(Table[4,k].Value.ToString());
@@ -285,10 +285,10 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 							j=0;
 							for (j=k+1; j<=count_k-1; j++)
 							{
-								current_Control_Object_Group_ID_2 = 0;
-								current_Control_Object_Group_ID_2 = Int32.Parse(Table[0,j].Value.ToString());
+								current_element_index_2 = 0;
+								current_element_index_2 = Int32.Parse(Table[0,j].Value.ToString());
 								
-								if (current_Control_Object_Group_ID_2 == 777)
+								if (current_element_index_2 == 777)
 								{
 									element_width_2 = Int32.Parse(Table[3,j].Value.ToString());
 									element_height_2 = Int32.Parse(Table[4,j].Value.ToString());
@@ -358,8 +358,8 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 			int k=0;
 			int j=0;
 			
-			int current_Control_Object_Group_ID=0;
-			int current_Control_Object_Group_ID_2=0;
+			int current_element_index=0;
+			int current_element_index_2=0;
 			
 			count_k = Table.RowCount - 1;
 			
@@ -371,10 +371,10 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 					k=0;
 					for (k=0; k<=count_k-2; k++)
 					{
-						current_Control_Object_Group_ID = 0;
-						current_Control_Object_Group_ID = Int32.Parse(Table[0,k].Value.ToString());
+						current_element_index = 0;
+						current_element_index = Int32.Parse(Table[0,k].Value.ToString());
 						
-						if (current_Control_Object_Group_ID == 777)
+						if (current_element_index == 777)
 						{
 							element_width = Int32.Parse(Table[3,k].Value.ToString());
 							element_height = Int32.Parse(Table[4,k].Value.ToString());
@@ -386,10 +386,10 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 							j=0;
 							for (j=k+1; j<=count_k-1; j++)
 							{
-								current_Control_Object_Group_ID_2 = 0;
-								current_Control_Object_Group_ID_2 = Int32.Parse(Table[0,j].Value.ToString());
+								current_element_index_2 = 0;
+								current_element_index_2 = Int32.Parse(Table[0,j].Value.ToString());
 								
-								if (current_Control_Object_Group_ID_2 == 777)
+								if (current_element_index_2 == 777)
 								{
 									element_width_2 = Int32.Parse(Table[3,j].Value.ToString());
 									element_height_2 = Int32.Parse(Table[4,j].Value.ToString());
