@@ -803,65 +803,65 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
         private void Check_Utilization_Horizontal(int saw_blade_tickness)
         {
-            int l, w, x, y, l7, w7, x7, y7, n, p, pl, pw;
+            int l, w, x, y, l2, w2, x2, y2, n, p, element_index, i;
             bool merged = false;
             p = 0;
-            pl = 0;
+            element_index = 0;
             p = this.TABLE_LIST.RowCount - 1;
             if (p > 2)
             {
                 while (merged == false)
                 {
                     merged = true;
-                    pw = 0;
-                    for (pw = 0; pw < p - 1; pw++)
+                    i = 0;
+                    for (i = 0; i < p - 1; i++)
                     {
-                        pl = 0;
-                        pl = int.Parse(this.TABLE_LIST[0, pw].Value.ToString());
-                        if (pl == 777)
+                        element_index = 0;
+                        element_index = int.Parse(this.TABLE_LIST[0, i].Value.ToString());
+                        if (element_index == 777)
                         {
-                            l = int.Parse(this.TABLE_LIST[3, pw].Value.ToString());
-                            w = int.Parse(this.TABLE_LIST[4, pw].Value.ToString());
-                            x = int.Parse(this.TABLE_LIST[1, pw].Value.ToString());
-                            y = int.Parse(this.TABLE_LIST[2, pw].Value.ToString());
+                            l = int.Parse(this.TABLE_LIST[3, i].Value.ToString());
+                            w = int.Parse(this.TABLE_LIST[4, i].Value.ToString());
+                            x = int.Parse(this.TABLE_LIST[1, i].Value.ToString());
+                            y = int.Parse(this.TABLE_LIST[2, i].Value.ToString());
                             merged = true;
                             n = 0;
-                            for (n = pw + 1; n < p; n++)
+                            for (n = i + 1; n < p; n++)
                             {
-                                pl = 0;
-                                pl = int.Parse(this.TABLE_LIST[0, n].Value.ToString());
-                                if (pl == 777)
+                                element_index = 0;
+                                element_index = int.Parse(this.TABLE_LIST[0, n].Value.ToString());
+                                if (element_index == 777)
                                 {
-                                    l7 = int.Parse(this.TABLE_LIST[3, n].Value.ToString());
-                                    w7 = int.Parse(this.TABLE_LIST[4, n].Value.ToString());
-                                    x7 = int.Parse(this.TABLE_LIST[1, n].Value.ToString());
-                                    y7 = int.Parse(this.TABLE_LIST[2, n].Value.ToString());
-                                    if (y == y7 && w == w7)
+                                    l2 = int.Parse(this.TABLE_LIST[3, n].Value.ToString());
+                                    w2 = int.Parse(this.TABLE_LIST[4, n].Value.ToString());
+                                    x2 = int.Parse(this.TABLE_LIST[1, n].Value.ToString());
+                                    y2 = int.Parse(this.TABLE_LIST[2, n].Value.ToString());
+                                    if (y == y2 && w == w2)
                                     {
-                                        if (x + l + saw_blade_tickness == x7)
+                                        if (x + l + saw_blade_tickness == x2)
                                         {
-                                            l = x7 - x + l7;
-                                            this.TABLE_LIST[1, pw].Value = x.ToString(format);
-                                            this.TABLE_LIST[2, pw].Value = y.ToString(format);
-                                            this.TABLE_LIST[3, pw].Value = l.ToString(format);
-                                            this.TABLE_LIST[4, pw].Value = w.ToString(format);
+                                            l = x2 - x + l2;
+                                            this.TABLE_LIST[1, i].Value = x.ToString(format);
+                                            this.TABLE_LIST[2, i].Value = y.ToString(format);
+                                            this.TABLE_LIST[3, i].Value = l.ToString(format);
+                                            this.TABLE_LIST[4, i].Value = w.ToString(format);
                                             this.TABLE_LIST.Rows.RemoveAt(n);
                                             p--;
                                             n = p;
-                                            pw = p;
+                                            i = p;
                                             merged = false;
                                         }
-                                        else if (x7 + l7 + saw_blade_tickness == x)
+                                        else if (x2 + l2 + saw_blade_tickness == x)
                                         {
-                                            l7 = x - x7 + l;
-                                            this.TABLE_LIST[1, n].Value = x7.ToString(format);
-                                            this.TABLE_LIST[2, n].Value = y7.ToString(format);
-                                            this.TABLE_LIST[3, n].Value = l7.ToString(format);
-                                            this.TABLE_LIST[4, n].Value = w7.ToString(format);
-                                            this.TABLE_LIST.Rows.RemoveAt(pw);
+                                            l2 = x - x2 + l;
+                                            this.TABLE_LIST[1, n].Value = x2.ToString(format);
+                                            this.TABLE_LIST[2, n].Value = y2.ToString(format);
+                                            this.TABLE_LIST[3, n].Value = l2.ToString(format);
+                                            this.TABLE_LIST[4, n].Value = w2.ToString(format);
+                                            this.TABLE_LIST.Rows.RemoveAt(i);
                                             p--;
                                             n = p;
-                                            pw = p;
+                                            i = p;
                                             merged = false;
                                         }
                                     }
@@ -875,65 +875,65 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
         private void Check_Utilization_Vertical(int saw_blade_tickness)
         {
-            int l, w, x, y, l7, w7, x7, y7, n, p, pl, pw;
+            int l, w, x, y, l2, w2, x2, y2, n, p, element_index, i;
             bool merged = false;
             p = 0;
-            pl = 0;
+            element_index = 0;
             p = this.TABLE_LIST.RowCount - 1;
             if (p > 2)
             {
                 while (merged == false)
                 {
                     merged = true;
-                    pw = 0;
-                    for (pw = 0; pw < p - 1; pw++)
+                    i = 0;
+                    for (i = 0; i < p - 1; i++)
                     {
-                        pl = 0;
-                        pl = int.Parse(this.TABLE_LIST[0, pw].Value.ToString());
-                        if (pl == 777)
+                        element_index = 0;
+                        element_index = int.Parse(this.TABLE_LIST[0, i].Value.ToString());
+                        if (element_index == 777)
                         {
-                            l = int.Parse(this.TABLE_LIST[3, pw].Value.ToString());
-                            w = int.Parse(this.TABLE_LIST[4, pw].Value.ToString());
-                            x = int.Parse(this.TABLE_LIST[1, pw].Value.ToString());
-                            y = int.Parse(this.TABLE_LIST[2, pw].Value.ToString());
+                            l = int.Parse(this.TABLE_LIST[3, i].Value.ToString());
+                            w = int.Parse(this.TABLE_LIST[4, i].Value.ToString());
+                            x = int.Parse(this.TABLE_LIST[1, i].Value.ToString());
+                            y = int.Parse(this.TABLE_LIST[2, i].Value.ToString());
                             merged = true;
                             n = 0;
-                            for (n = pw + 1; n < p; n++)
+                            for (n = i + 1; n < p; n++)
                             {
-                                pl = 0;
-                                pl = int.Parse(this.TABLE_LIST[0, n].Value.ToString());
-                                if (pl == 777)
+                                element_index = 0;
+                                element_index = int.Parse(this.TABLE_LIST[0, n].Value.ToString());
+                                if (element_index == 777)
                                 {
-                                    l7 = int.Parse(this.TABLE_LIST[3, n].Value.ToString());
-                                    w7 = int.Parse(this.TABLE_LIST[4, n].Value.ToString());
-                                    x7 = int.Parse(this.TABLE_LIST[1, n].Value.ToString());
-                                    y7 = int.Parse(this.TABLE_LIST[2, n].Value.ToString());
-                                    if (x == x7 && l == l7)
+                                    l2 = int.Parse(this.TABLE_LIST[3, n].Value.ToString());
+                                    w2 = int.Parse(this.TABLE_LIST[4, n].Value.ToString());
+                                    x2 = int.Parse(this.TABLE_LIST[1, n].Value.ToString());
+                                    y2 = int.Parse(this.TABLE_LIST[2, n].Value.ToString());
+                                    if (x == x2 && l == l2)
                                     {
-                                        if (y + w + saw_blade_tickness == y7)
+                                        if (y + w + saw_blade_tickness == y2)
                                         {
-                                            w = y7 - y + w7;
-                                            this.TABLE_LIST[1, pw].Value = x.ToString(format);
-                                            this.TABLE_LIST[2, pw].Value = y.ToString(format);
-                                            this.TABLE_LIST[3, pw].Value = l.ToString(format);
-                                            this.TABLE_LIST[4, pw].Value = w.ToString(format);
+                                            w = y2 - y + w2;
+                                            this.TABLE_LIST[1, i].Value = x.ToString(format);
+                                            this.TABLE_LIST[2, i].Value = y.ToString(format);
+                                            this.TABLE_LIST[3, i].Value = l.ToString(format);
+                                            this.TABLE_LIST[4, i].Value = w.ToString(format);
                                             this.TABLE_LIST.Rows.RemoveAt(n);
                                             p--;
                                             n = p;
-                                            pw = p;
+                                            i = p;
                                             merged = false;
                                         }
-                                        else if (y7 + w7 + saw_blade_tickness == y)
+                                        else if (y2 + w2 + saw_blade_tickness == y)
                                         {
-                                            w7 = y - y7 + w;
-                                            this.TABLE_LIST[1, n].Value = x7.ToString(format);
-                                            this.TABLE_LIST[2, n].Value = y7.ToString(format);
-                                            this.TABLE_LIST[3, n].Value = l7.ToString(format);
-                                            this.TABLE_LIST[4, n].Value = w7.ToString(format);
-                                            this.TABLE_LIST.Rows.RemoveAt(pw);
+                                            w2 = y - y2 + w;
+                                            this.TABLE_LIST[1, n].Value = x2.ToString(format);
+                                            this.TABLE_LIST[2, n].Value = y2.ToString(format);
+                                            this.TABLE_LIST[3, n].Value = l2.ToString(format);
+                                            this.TABLE_LIST[4, n].Value = w2.ToString(format);
+                                            this.TABLE_LIST.Rows.RemoveAt(i);
                                             p--;
                                             n = p;
-                                            pw = p;
+                                            i = p;
                                             merged = false;
                                         }
                                     }

@@ -782,13 +782,13 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
         private void Check_Utilization_Horizontal(int saw_blade_tickness)
         {
-            int value_width1, value_width2, value_left1, value_up1;
+            int l1, w1, x1, y1;
 
-            int value_width3, value_width4, value_left2, value_up2;
+            int l2, w2, x2, y2;
 
             int TABLE_LIST_count, i, j;
 
-            int check_number = 999;
+            int element_index = 999;
 
             bool check = false;
 
@@ -806,19 +806,19 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
                     for (i = 0; i < TABLE_LIST_count - 1; i++)
                     {
-                        check_number = 0;
+                        element_index = 0;
 
-                        check_number = Int32.Parse(TABLE_LIST[0, i].Value.ToString());
+                        element_index = Int32.Parse(TABLE_LIST[0, i].Value.ToString());
 
-                        if (check_number == 777)
+                        if (element_index == 777)
                         {
-                            value_width1 = Int32.Parse(TABLE_LIST[3, i].Value.ToString());
+                            l1 = Int32.Parse(TABLE_LIST[3, i].Value.ToString());
 
-                            value_width2 = Int32.Parse(TABLE_LIST[4, i].Value.ToString());
+                            w1 = Int32.Parse(TABLE_LIST[4, i].Value.ToString());
 
-                            value_left1 = Int32.Parse(TABLE_LIST[1, i].Value.ToString());
+                            x1 = Int32.Parse(TABLE_LIST[1, i].Value.ToString());
 
-                            value_up1 = Int32.Parse(TABLE_LIST[2, i].Value.ToString());
+                            y1 = Int32.Parse(TABLE_LIST[2, i].Value.ToString());
 
                             check = true;
 
@@ -826,33 +826,33 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
                             for (j = i + 1; j < TABLE_LIST_count; j++)
                             {
-                                check_number = 0;
+                                element_index = 0;
 
-                                check_number = Int32.Parse(TABLE_LIST[0, j].Value.ToString());
+                                element_index = Int32.Parse(TABLE_LIST[0, j].Value.ToString());
 
-                                if (check_number == 777)
+                                if (element_index == 777)
                                 {
-                                    value_width3 = Int32.Parse(TABLE_LIST[3, j].Value.ToString());
+                                    l2 = Int32.Parse(TABLE_LIST[3, j].Value.ToString());
 
-                                    value_width4 = Int32.Parse(TABLE_LIST[4, j].Value.ToString());
+                                    w2 = Int32.Parse(TABLE_LIST[4, j].Value.ToString());
 
-                                    value_left2 = Int32.Parse(TABLE_LIST[1, j].Value.ToString());
+                                    x2 = Int32.Parse(TABLE_LIST[1, j].Value.ToString());
 
-                                    value_up2 = Int32.Parse(TABLE_LIST[2, j].Value.ToString());
+                                    y2 = Int32.Parse(TABLE_LIST[2, j].Value.ToString());
 
-                                    if (value_up1 == value_up2 && value_width2 == value_width4)
+                                    if (y1 == y2 && w1 == w2)
                                     {
-                                        if (value_left1 + value_width1 + saw_blade_tickness == value_left2)
+                                        if (x1 + l1 + saw_blade_tickness == x2)
                                         {
-                                            value_width1 = value_left2 - value_left1 + value_width3;
+                                            l1 = x2 - x1 + l2;
 
-                                            TABLE_LIST[1, i].Value = value_left1.ToString(format);
+                                            TABLE_LIST[1, i].Value = x1.ToString(format);
 
-                                            TABLE_LIST[2, i].Value = value_up1.ToString(format);
+                                            TABLE_LIST[2, i].Value = y1.ToString(format);
 
-                                            TABLE_LIST[3, i].Value = value_width1.ToString(format);
+                                            TABLE_LIST[3, i].Value = l1.ToString(format);
 
-                                            TABLE_LIST[4, i].Value = value_width2.ToString(format);
+                                            TABLE_LIST[4, i].Value = w1.ToString(format);
 
                                             TABLE_LIST.Rows.RemoveAt(j);
 
@@ -866,17 +866,17 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                         }
                                         else
                                         {
-                                            if (value_left2 + value_width3 + saw_blade_tickness == value_left1)
+                                            if (x2 + l2 + saw_blade_tickness == x1)
                                             {
-                                                value_width3 = value_left1 - value_left2 + value_width1;
+                                                l2 = x1 - x2 + l1;
 
-                                                TABLE_LIST[1, j].Value = value_left2.ToString(format);
+                                                TABLE_LIST[1, j].Value = x2.ToString(format);
 
-                                                TABLE_LIST[2, j].Value = value_up2.ToString(format);
+                                                TABLE_LIST[2, j].Value = y2.ToString(format);
 
-                                                TABLE_LIST[3, j].Value = value_width3.ToString(format);
+                                                TABLE_LIST[3, j].Value = l2.ToString(format);
 
-                                                TABLE_LIST[4, j].Value = value_width4.ToString(format);
+                                                TABLE_LIST[4, j].Value = w2.ToString(format);
 
                                                 TABLE_LIST.Rows.RemoveAt(i);
 
@@ -900,13 +900,13 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
         private void Check_Utilization_Vertical(int saw_blade_tickness)
         {
-            int value_width1, value_width2, value_left1, value_up1;
+            int l1, w1, x1, y1;
 
-            int value_width3, value_width4, value_left2, value_up2;
+            int l2, w2, x2, y2;
 
             int TABLE_LIST_count, i, j;
 
-            int check_number = 999;
+            int element_index = 999;
 
             bool check = false;
 
@@ -924,19 +924,19 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
                     for (i = 0; i < TABLE_LIST_count - 1; i++)
                     {
-                        check_number = 0;
+                        element_index = 0;
 
-                        check_number = Int32.Parse(TABLE_LIST[0, i].Value.ToString());
+                        element_index = Int32.Parse(TABLE_LIST[0, i].Value.ToString());
 
-                        if (check_number == 777)
+                        if (element_index == 777)
                         {
-                            value_width1 = Int32.Parse(TABLE_LIST[3, i].Value.ToString());
+                            l1 = Int32.Parse(TABLE_LIST[3, i].Value.ToString());
 
-                            value_width2 = Int32.Parse(TABLE_LIST[4, i].Value.ToString());
+                            w1 = Int32.Parse(TABLE_LIST[4, i].Value.ToString());
 
-                            value_left1 = Int32.Parse(TABLE_LIST[1, i].Value.ToString());
+                            x1 = Int32.Parse(TABLE_LIST[1, i].Value.ToString());
 
-                            value_up1 = Int32.Parse(TABLE_LIST[2, i].Value.ToString());
+                            y1 = Int32.Parse(TABLE_LIST[2, i].Value.ToString());
 
                             check = true;
 
@@ -944,33 +944,33 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 
                             for (j = i + 1; j < TABLE_LIST_count; j++)
                             {
-                                check_number = 0;
+                                element_index = 0;
 
-                                check_number = Int32.Parse(TABLE_LIST[0, j].Value.ToString());
+                                element_index = Int32.Parse(TABLE_LIST[0, j].Value.ToString());
 
-                                if (check_number == 777)
+                                if (element_index == 777)
                                 {
-                                    value_width3 = Int32.Parse(TABLE_LIST[3, j].Value.ToString());
+                                    l2 = Int32.Parse(TABLE_LIST[3, j].Value.ToString());
 
-                                    value_width4 = Int32.Parse(TABLE_LIST[4, j].Value.ToString());
+                                    w2 = Int32.Parse(TABLE_LIST[4, j].Value.ToString());
 
-                                    value_left2 = Int32.Parse(TABLE_LIST[1, j].Value.ToString());
+                                    x2 = Int32.Parse(TABLE_LIST[1, j].Value.ToString());
 
-                                    value_up2 = Int32.Parse(TABLE_LIST[2, j].Value.ToString());
+                                    y2 = Int32.Parse(TABLE_LIST[2, j].Value.ToString());
 
-                                    if (value_left1 == value_left2 && value_width1 == value_width3)
+                                    if (x1 == x2 && l1 == l2)
                                     {
-                                        if (value_up1 + value_width2 + saw_blade_tickness == value_up2)
+                                        if (y1 + w1 + saw_blade_tickness == y2)
                                         {
-                                            value_width2 = value_up2 - value_up1 + value_width4;
+                                            w1 = y2 - y1 + w2;
 
-                                            TABLE_LIST[1, i].Value = value_left1.ToString(format);
+                                            TABLE_LIST[1, i].Value = x1.ToString(format);
 
-                                            TABLE_LIST[2, i].Value = value_up1.ToString(format);
+                                            TABLE_LIST[2, i].Value = y1.ToString(format);
 
-                                            TABLE_LIST[3, i].Value = value_width1.ToString(format);
+                                            TABLE_LIST[3, i].Value = l1.ToString(format);
 
-                                            TABLE_LIST[4, i].Value = value_width2.ToString(format);
+                                            TABLE_LIST[4, i].Value = w1.ToString(format);
 
                                             TABLE_LIST.Rows.RemoveAt(j);
 
@@ -984,17 +984,17 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                                         }
                                         else
                                         {
-                                            if (value_up2 + value_width4 + saw_blade_tickness == value_up1)
+                                            if (y2 + w2 + saw_blade_tickness == y1)
                                             {
-                                                value_width4 = value_up1 - value_up2 + value_width2;
+                                                w2 = y1 - y2 + w1;
 
-                                                TABLE_LIST[1, j].Value = value_left2.ToString(format);
+                                                TABLE_LIST[1, j].Value = x2.ToString(format);
 
-                                                TABLE_LIST[2, j].Value = value_up2.ToString(format);
+                                                TABLE_LIST[2, j].Value = y2.ToString(format);
 
-                                                TABLE_LIST[3, j].Value = value_width3.ToString(format);
+                                                TABLE_LIST[3, j].Value = l2.ToString(format);
 
-                                                TABLE_LIST[4, j].Value = value_width4.ToString(format);
+                                                TABLE_LIST[4, j].Value = w2.ToString(format);
 
                                                 TABLE_LIST.Rows.RemoveAt(i);
 

@@ -730,7 +730,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
         /////////////////////////////////////////////////////////CHECK_UTILITATION_HORIZONTAL//////////////
         void Check_Utilization_Horizontal(int saw_blade_tickness)
         {
-            int x2, y2, w2, l2, x1, y1, w1, l1, integer, rows, i2;
+            int x1, y1, w1, l1, x2, y2, w2, l2, element_index, rows, i2;
             bool check = false;
             rows = 0; i2 = 0;
             rows = TABLE_LIST.RowCount - 1;
@@ -741,48 +741,48 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     check = true;
                     for (int i1 = 0; i1 < rows - 1; i1++)
                     {
-                        integer = 0;
-                        integer = Int32.Parse(TABLE_LIST[0, i1].Value.ToString());
-                        if (integer == 777)
+                        element_index = 0;
+                        element_index = Int32.Parse(TABLE_LIST[0, i1].Value.ToString());
+                        if (element_index == 777)
                         {
-                            l2 = Int32.Parse(TABLE_LIST[3, i1].Value.ToString());
-                            w2 = Int32.Parse(TABLE_LIST[4, i1].Value.ToString());
-                            x2 = Int32.Parse(TABLE_LIST[1, i1].Value.ToString());
-                            y2 = Int32.Parse(TABLE_LIST[2, i1].Value.ToString());
+                            l1 = Int32.Parse(TABLE_LIST[3, i1].Value.ToString());
+                            w1 = Int32.Parse(TABLE_LIST[4, i1].Value.ToString());
+                            x1 = Int32.Parse(TABLE_LIST[1, i1].Value.ToString());
+                            y1 = Int32.Parse(TABLE_LIST[2, i1].Value.ToString());
                             check = true;
                             i2 = 0;
                             for (i2 = i1 + 1; i2 < rows; i2++)
                             {
-                                integer = 0;
-                                integer = Int32.Parse(TABLE_LIST[0, i2].Value.ToString());
-                                if (integer == 777)
+                                element_index = 0;
+                                element_index = Int32.Parse(TABLE_LIST[0, i2].Value.ToString());
+                                if (element_index == 777)
                                 {
-                                    l1 = Int32.Parse(TABLE_LIST[3, i2].Value.ToString());
-                                    w1 = Int32.Parse(TABLE_LIST[4, i2].Value.ToString());
-                                    x1 = Int32.Parse(TABLE_LIST[1, i2].Value.ToString());
-                                    y1 = Int32.Parse(TABLE_LIST[2, i2].Value.ToString());
-                                    if (y2 == y1 && w2 == w1)
+                                    l2 = Int32.Parse(TABLE_LIST[3, i2].Value.ToString());
+                                    w2 = Int32.Parse(TABLE_LIST[4, i2].Value.ToString());
+                                    x2 = Int32.Parse(TABLE_LIST[1, i2].Value.ToString());
+                                    y2 = Int32.Parse(TABLE_LIST[2, i2].Value.ToString());
+                                    if (y1 == y2 && w1 == w2)
                                     {
-                                        if (x2 + l2 + saw_blade_tickness == x1)
+                                        if (x1 + l1 + saw_blade_tickness == x2)
                                         {
-                                            l2 = x1 - x2 + l1;
-                                            TABLE_LIST[1, i1].Value = x2.ToString(format);
-                                            TABLE_LIST[2, i1].Value = y2.ToString(format);
-                                            TABLE_LIST[3, i1].Value = l2.ToString(format);
-                                            TABLE_LIST[4, i1].Value = w2.ToString(format);
+                                            l1 = x2 - x1 + l2;
+                                            TABLE_LIST[1, i1].Value = x1.ToString(format);
+                                            TABLE_LIST[2, i1].Value = y1.ToString(format);
+                                            TABLE_LIST[3, i1].Value = l1.ToString(format);
+                                            TABLE_LIST[4, i1].Value = w1.ToString(format);
                                             TABLE_LIST.Rows.RemoveAt(i2);
                                             rows--;
                                             i2 = rows;
                                             i1 = rows;
                                             check = false;
                                         }
-                                        else if (x1 + l1 + saw_blade_tickness == x2)
+                                        else if (x2 + l2 + saw_blade_tickness == x1)
                                         {
-                                            l1 = x2 - x1 + l2;
-                                            TABLE_LIST[1, i2].Value = x1.ToString(format);
-                                            TABLE_LIST[2, i2].Value = y1.ToString(format);
-                                            TABLE_LIST[3, i2].Value = l1.ToString(format);
-                                            TABLE_LIST[4, i2].Value = w1.ToString(format);
+                                            l2 = x1 - x2 + l1;
+                                            TABLE_LIST[1, i2].Value = x2.ToString(format);
+                                            TABLE_LIST[2, i2].Value = y2.ToString(format);
+                                            TABLE_LIST[3, i2].Value = l2.ToString(format);
+                                            TABLE_LIST[4, i2].Value = w2.ToString(format);
                                             TABLE_LIST.Rows.RemoveAt(i1);
                                             rows--;
                                             i2 = rows;
@@ -800,7 +800,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
         /////////////////////////////////////////////////////////CHECK_UTILITATION_VERTICAL////////////////
         void Check_Utilization_Vertical(int saw_blade_tickness)
         {
-            int x2, y2, w2, l2, x1, y1, w1, l1, integer, rows, i2;
+            int x1, y1, w1, l1, x2, y2, w2, l2, element_index, rows, i2;
             bool check = false;
             rows = 0; i2 = 0;
             rows = TABLE_LIST.RowCount - 1;
@@ -811,48 +811,48 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                     check = true;
                     for (int i1 = 0; i1 < rows - 1; i1++)
                     {
-                        integer = 0;
-                        integer = Int32.Parse(TABLE_LIST[0, i1].Value.ToString());
-                        if (integer == 777)
+                        element_index = 0;
+                        element_index = Int32.Parse(TABLE_LIST[0, i1].Value.ToString());
+                        if (element_index == 777)
                         {
-                            l2 = Int32.Parse(TABLE_LIST[3, i1].Value.ToString());
-                            w2 = Int32.Parse(TABLE_LIST[4, i1].Value.ToString());
-                            x2 = Int32.Parse(TABLE_LIST[1, i1].Value.ToString());
-                            y2 = Int32.Parse(TABLE_LIST[2, i1].Value.ToString());
+                            l1 = Int32.Parse(TABLE_LIST[3, i1].Value.ToString());
+                            w1 = Int32.Parse(TABLE_LIST[4, i1].Value.ToString());
+                            x1 = Int32.Parse(TABLE_LIST[1, i1].Value.ToString());
+                            y1 = Int32.Parse(TABLE_LIST[2, i1].Value.ToString());
                             check = true;
                             i2 = 0;
                             for (i2 = i1 + 1; i2 < rows; i2++)
                             {
-                                integer = 0;
-                                integer = Int32.Parse(TABLE_LIST[0, i2].Value.ToString());
-                                if (integer == 777)
+                                element_index = 0;
+                                element_index = Int32.Parse(TABLE_LIST[0, i2].Value.ToString());
+                                if (element_index == 777)
                                 {
-                                    l1 = Int32.Parse(TABLE_LIST[3, i2].Value.ToString());
-                                    w1 = Int32.Parse(TABLE_LIST[4, i2].Value.ToString());
-                                    x1 = Int32.Parse(TABLE_LIST[1, i2].Value.ToString());
-                                    y1 = Int32.Parse(TABLE_LIST[2, i2].Value.ToString());
-                                    if (x2 == x1 && l2 == l1)
+                                    l2 = Int32.Parse(TABLE_LIST[3, i2].Value.ToString());
+                                    w2 = Int32.Parse(TABLE_LIST[4, i2].Value.ToString());
+                                    x2 = Int32.Parse(TABLE_LIST[1, i2].Value.ToString());
+                                    y2 = Int32.Parse(TABLE_LIST[2, i2].Value.ToString());
+                                    if (x1 == x2 && l1 == l2)
                                     {
-                                        if (y2 + w2 + saw_blade_tickness == y1)
+                                        if (y1 + w1 + saw_blade_tickness == y2)
                                         {
-                                            w2 = y1 - y2 + w1;
-                                            TABLE_LIST[1, i1].Value = x2.ToString(format);
-                                            TABLE_LIST[2, i1].Value = y2.ToString(format);
-                                            TABLE_LIST[3, i1].Value = l2.ToString(format);
-                                            TABLE_LIST[4, i1].Value = w2.ToString(format);
+                                            w1 = y2 - y1 + w2;
+                                            TABLE_LIST[1, i1].Value = x1.ToString(format);
+                                            TABLE_LIST[2, i1].Value = y1.ToString(format);
+                                            TABLE_LIST[3, i1].Value = l1.ToString(format);
+                                            TABLE_LIST[4, i1].Value = w1.ToString(format);
                                             TABLE_LIST.Rows.RemoveAt(i2);
                                             rows--;
                                             i2 = rows;
                                             i1 = rows;
                                             check = false;
                                         }
-                                        else if (y1 + w1 + saw_blade_tickness == y2)
+                                        else if (y2 + w2 + saw_blade_tickness == y1)
                                         {
-                                            w1 = y2 - y1 + w2;
-                                            TABLE_LIST[1, i2].Value = x1.ToString(format);
-                                            TABLE_LIST[2, i2].Value = y1.ToString(format);
-                                            TABLE_LIST[3, i2].Value = l1.ToString(format);
-                                            TABLE_LIST[4, i2].Value = w1.ToString(format);
+                                            w2 = y1 - y2 + w1;
+                                            TABLE_LIST[1, i2].Value = x2.ToString(format);
+                                            TABLE_LIST[2, i2].Value = y2.ToString(format);
+                                            TABLE_LIST[3, i2].Value = l2.ToString(format);
+                                            TABLE_LIST[4, i2].Value = w2.ToString(format);
                                             TABLE_LIST.Rows.RemoveAt(i1);
                                             rows--;
                                             i2 = rows;
@@ -870,10 +870,10 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
         /////////////////////////////////////////////////////////COPY_777_POSITIONS////////////////////////
         void Copy_777_Positions()
         {
-            int l1 = 0;
+            int rows = 0;
             int i1 = 0;
-            l1 = TABLE_LIST.RowCount - 1;
-            for (i1 = 0; i1 < l1; i1++)
+            rows = TABLE_LIST.RowCount - 1;
+            for (i1 = 0; i1 < rows; i1++)
             {
                 if (TABLE_LIST[0, i1].Value.ToString() == "777")
                 {
@@ -883,7 +883,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
                         Int32.Parse(TABLE_LIST[3, i1].Value.ToString()).ToString(format),
                         Int32.Parse(TABLE_LIST[4, i1].Value.ToString()).ToString(format));
                     TABLE_LIST.Rows.RemoveAt(i1);
-                    l1--;
+                    rows--;
                     i1--;
                 }
             }
