@@ -262,7 +262,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 			int current_element_index_2=0;
 			
 			count_k = Table.RowCount - 1;
-			if (count_k > 2)
+			if (count_k > 1)
 			{
 				while (! pass_is_done)
 				{
@@ -363,7 +363,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 			
 			count_k = Table.RowCount - 1;
 			
-			if (count_k > 2)
+			if (count_k > 1)
 			{
 				while (! pass_is_done)
 				{

@@ -19,6 +19,8 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table
 			else if (Sort_By == "Length") {Table.Sort(Table.Columns[1], System.ComponentModel.ListSortDirection.Descending);}
 			else if (Sort_By == "Width") {Table.Sort(Table.Columns[2], System.ComponentModel.ListSortDirection.Descending);}
 			
+			Table.SortCompare -=  new DataGridViewSortCompareEventHandler(this.Table_SortCompare);
+			
 			Format_Table_Sorted_Values();
 			
 			return Table;

@@ -67,6 +67,15 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table.Tests
 			return indexes;
 		}
 		
+		// Sorts with a helper of its own, as the main window does, and hands back a weak reference to that helper.
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		static WeakReference Sort_With_A_New_Helper(DataGridView Elements, string Sort_By)
+		{
+			Sort_Table Helper = new Sort_Table();
+			Helper.Table_Sort(Elements, Sort_By);
+			return new WeakReference(Helper);
+		}
+		
 		[Theory]
 		[InlineData("Area", 3)]
 		[InlineData("Length", 1)]
@@ -76,7 +85,7 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table.Tests
 			DataGridView Elements = Element_Grid(Six_Elements, 2);
 			Elements.Rows.Insert(2, 1);
 			
-			new Sort_Table().Table_Sort(Elements, Sort_By);
+			WeakReference Helper = Sort_With_A_New_Helper(Elements, Sort_By);
 			
 			for (int row = 0; row < 6; row++)
 			{
@@ -86,6 +95,12 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table.Tests
 				if (row > 0) Assert.True(Int32.Parse(Elements[column, row - 1].Value.ToString()) >= Int32.Parse(Elements[column, row].Value.ToString()));
 			}
 			for (int row = 6; row < 9; row++) Assert.Null(Elements[1, row].Value);
+			
+			// Sorting the list again leaves nothing of the first sort hanging on the list.
+			Sort_With_A_New_Helper(Elements, Sort_By);
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+			Assert.False(Helper.IsAlive);
 		}
 		
 		[Theory]
@@ -208,6 +223,16 @@ namespace Packing_two_dimensional_rectangular_elements_at_orthogonal_table.Tests
 			
 			Assert.Equal(new[] {1, 500, -600, 100, 100}, rows[0]);
 			Assert.Equal(expected, string.Join("|", rows.Skip(1).Select(row => string.Join(" ", row))));
+			
+			// Two unused areas alone are merged too.
+			DataGridView Two_Areas = new DataGridView();
+			for (int column = 0; column < 5; column++) Two_Areas.Columns.Add("C" + column, "C" + column);
+			Two_Areas.Rows.Add("777", "10", "10", "100", "50");
+			Two_Areas.Rows.Add("777", horizontal ? "113" : "10", horizontal ? "10" : "63", "100", "50");
+			
+			rows = Rows(new Position_Check().Check_Position(1000, 1000, 3, 0, 0, 0, 0, horizontal, vertical, Two_Areas));
+			
+			Assert.Equal(horizontal ? "777 10 -60 203 50" : "777 10 -113 100 103", string.Join("|", rows.Select(row => string.Join(" ", row))));
 		}
 		
 		static Control Find(Form Form, string Name)
